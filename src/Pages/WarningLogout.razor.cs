@@ -172,10 +172,10 @@ namespace LormeNix.Pages
         private async Task TutupModalDariNavigation(LocationChangingContext context)
         {
             context.ToString();
-            // This is an exact string comparison. Any other target, such as a browser back, is
-            // blocked while the dialog is open, so that first attempt only closes it and the user
-            // must navigate again.
-            if (IsBuka == true && context.TargetLocation != "/logout")
+            // TargetLocation is the absolute URI, so the logout page is matched by its path. Any
+            // other target, such as a browser back, is blocked while the dialog is open, so that
+            // first attempt only closes it and the user must navigate again.
+            if (IsBuka == true && new Uri(context.TargetLocation).AbsolutePath != "/logout")
             {
                 context.PreventNavigation();
                 await Tutup();

@@ -14,6 +14,8 @@ namespace LormeNix.Pages
     {
         [Parameter] public bool IsBuka { get; set; }
         [Parameter] public EventCallback<bool> IsBukaChanged { get; set; }
+        /// <summary>Raised by "Akhiri" only, so the questionnaire can tell it from "Lanjutkan".</summary>
+        [Parameter] public EventCallback Akhiri { get; set; }
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
@@ -40,15 +42,15 @@ namespace LormeNix.Pages
 
                     isi.OpenElement(14, "button");
                     isi.AddAttribute(15, "class", "plainBtn btnDanger phill full");
-                    // Ending goes through Tutup, which reports false to the parent.
-                    isi.AddAttribute(16, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, Tutup));
+                    // Ending raises Akhiri, then goes through Tutup, which reports false to the parent.
+                    isi.AddAttribute(16, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, async () => { await Akhiri.InvokeAsync(); await Tutup(); }));
                     isi.AddContent(17, "Akhiri");
                     isi.CloseElement();
 
                     isi.OpenElement(18, "button");
                     isi.AddAttribute(19, "class", "plainBtn btnDefault phill full");
-                    // Continuing changes only the local flag and does not call Tutup, so
-                    // IsBukaChanged is not raised from this click.
+                    // Continuing changes only the local flag; the dialog's Closed then calls Tutup,
+                    // but Akhiri is not raised.
                     isi.AddAttribute(20, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => IsBuka = false));
                     isi.AddContent(21, "Lanjutkan");
                     isi.CloseElement();
