@@ -53,7 +53,10 @@ public abstract class KonteksUji : BunitContext
     protected IRenderedComponent<App> Buka(string url)
     {
         Nav.NavigateTo(url);
-        return Render<App>();
+        var app = Render<App>();
+        // AuthorizeRouteView shows its placeholder until the signed-in state is read.
+        app.WaitForState(() => !app.Markup.Contains("Authorizing..."));
+        return app;
     }
 
     protected string SuratTerakhir(string email) => Surat.Terkirim.Last(s => s.Ke == email).Isi;
@@ -87,23 +90,29 @@ public class JamUji : TimeProvider
     public override DateTimeOffset GetUtcNow() => Sekarang;
 }
 
-/// <summary>Browser local storage, in memory, holding JSON as Blazored.LocalStorage does.</summary>
+/// <summary>
+/// Browser local storage, in memory, holding JSON as Blazored.LocalStorage does. Every call yields
+/// once, as the JavaScript interop of the browser does.
+/// </summary>
 public class LokalPalsu : ILocalStorageService
 {
     public readonly Dictionary<string, string> Isi = new();
 
-    public ValueTask ClearAsync(CancellationToken c = default) { Isi.Clear(); return default; }
-    public ValueTask<T?> GetItemAsync<T>(string key, CancellationToken c = default) =>
-        new(Isi.TryGetValue(key, out var v) ? System.Text.Json.JsonSerializer.Deserialize<T>(v) : default);
-    public ValueTask<string?> GetItemAsStringAsync(string key, CancellationToken c = default) => new(Isi.GetValueOrDefault(key));
-    public ValueTask<string?> KeyAsync(int index, CancellationToken c = default) => new(Isi.Keys.ElementAtOrDefault(index));
-    public ValueTask<IEnumerable<string>> KeysAsync(CancellationToken c = default) => new(Isi.Keys.ToList());
-    public ValueTask<bool> ContainKeyAsync(string key, CancellationToken c = default) => new(Isi.ContainsKey(key));
-    public ValueTask<int> LengthAsync(CancellationToken c = default) => new(Isi.Count);
-    public ValueTask RemoveItemAsync(string key, CancellationToken c = default) { Isi.Remove(key); return default; }
-    public ValueTask RemoveItemsAsync(IEnumerable<string> keys, CancellationToken c = default) { foreach (var k in keys) Isi.Remove(k); return default; }
-    public ValueTask SetItemAsync<T>(string key, T data, CancellationToken c = default) { Isi[key] = System.Text.Json.JsonSerializer.Serialize(data); return default; }
-    public ValueTask SetItemAsStringAsync(string key, string data, CancellationToken c = default) { Isi[key] = data; return default; }
+    public async ValueTask ClearAsync(CancellationToken c = default) { await Task.Yield(); Isi.Clear(); }
+    public async ValueTask<T?> GetItemAsync<T>(string key, CancellationToken c = default)
+    {
+        await Task.Yield();
+        return Isi.TryGetValue(key, out var v) ? System.Text.Json.JsonSerializer.Deserialize<T>(v) : default;
+    }
+    public async ValueTask<string?> GetItemAsStringAsync(string key, CancellationToken c = default) { await Task.Yield(); return Isi.GetValueOrDefault(key); }
+    public async ValueTask<string?> KeyAsync(int index, CancellationToken c = default) { await Task.Yield(); return Isi.Keys.ElementAtOrDefault(index); }
+    public async ValueTask<IEnumerable<string>> KeysAsync(CancellationToken c = default) { await Task.Yield(); return Isi.Keys.ToList(); }
+    public async ValueTask<bool> ContainKeyAsync(string key, CancellationToken c = default) { await Task.Yield(); return Isi.ContainsKey(key); }
+    public async ValueTask<int> LengthAsync(CancellationToken c = default) { await Task.Yield(); return Isi.Count; }
+    public async ValueTask RemoveItemAsync(string key, CancellationToken c = default) { await Task.Yield(); Isi.Remove(key); }
+    public async ValueTask RemoveItemsAsync(IEnumerable<string> keys, CancellationToken c = default) { await Task.Yield(); foreach (var k in keys) Isi.Remove(k); }
+    public async ValueTask SetItemAsync<T>(string key, T data, CancellationToken c = default) { await Task.Yield(); Isi[key] = System.Text.Json.JsonSerializer.Serialize(data); }
+    public async ValueTask SetItemAsStringAsync(string key, string data, CancellationToken c = default) { await Task.Yield(); Isi[key] = data; }
     public event EventHandler<ChangingEventArgs>? Changing { add { } remove { } }
     public event EventHandler<ChangedEventArgs>? Changed { add { } remove { } }
 }

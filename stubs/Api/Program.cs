@@ -26,6 +26,10 @@ namespace StubApi
             return app;
         }
 
+        /// <summary>Failures answer the message as plain text, as the app shows it.</summary>
+        static IResult Gagal(string pesan) => Results.Text(pesan, statusCode: 400);
+        static IResult TidakAda(string pesan) => Results.Text(pesan, statusCode: 404);
+
         record Daftar(string NamaLengkap, string EmailAddress, string Password, string Pekerjaan, string PendidikanTerakhir);
         record Masuk(string EmailAddress, string Password);
         record Reset(string EmailAddress, string Token, string Password);
@@ -40,7 +44,7 @@ namespace StubApi
                 lock (data)
                 {
                     if (data.Pengguna.Any(p => p.Email.Equals(d.EmailAddress, StringComparison.OrdinalIgnoreCase)))
-                        return Results.BadRequest("Email sudah terdaftar, silakan login");
+                        return Gagal("Email sudah terdaftar, silakan login");
                     var user = new Pengguna
                     {
                         Nama = d.NamaLengkap, Email = d.EmailAddress, PasswordHash = Data.Hash(d.Password),
@@ -57,7 +61,7 @@ namespace StubApi
                 lock (data)
                 {
                     var user = data.Pengguna.FirstOrDefault(p => p.Id == id && p.Email.Equals(email, StringComparison.OrdinalIgnoreCase));
-                    if (user == null || user.Terkonfirmasi) return Results.NotFound("Data tidak ditemukan");
+                    if (user == null || user.Terkonfirmasi) return TidakAda("Data tidak ditemukan");
                     return Results.Text(user.GagalOtp >= Data.BatasGagalOtp ? "GagalBanyakConfirmationEmail" : "");
                 }
             });
@@ -67,13 +71,13 @@ namespace StubApi
                 lock (data)
                 {
                     var user = data.Pengguna.FirstOrDefault(p => p.Id == id && !p.Terkonfirmasi);
-                    if (user == null) return Results.NotFound("Data tidak ditemukan");
-                    if (user.GagalOtp >= Data.BatasGagalOtp) return Results.BadRequest("GagalBanyakConfirmationEmail");
-                    if (jam.GetUtcNow() > user.OtpBerlakuSampai) return Results.BadRequest("Kode OTP sudah expired, silakan kirim ulang OTP");
+                    if (user == null) return TidakAda("Data tidak ditemukan");
+                    if (user.GagalOtp >= Data.BatasGagalOtp) return Gagal("GagalBanyakConfirmationEmail");
+                    if (jam.GetUtcNow() > user.OtpBerlakuSampai) return Gagal("Kode OTP sudah expired, silakan kirim ulang OTP");
                     if (user.Otp != otp)
                     {
                         user.GagalOtp++;
-                        return Results.BadRequest(user.GagalOtp >= Data.BatasGagalOtp ? "GagalBanyakConfirmationEmail" : "Kode OTP salah");
+                        return Gagal(user.GagalOtp >= Data.BatasGagalOtp ? "GagalBanyakConfirmationEmail" : "Kode OTP salah");
                     }
                     user.Terkonfirmasi = true;
                     return Results.Text("OK");
@@ -85,8 +89,8 @@ namespace StubApi
                 lock (data)
                 {
                     var user = data.Pengguna.FirstOrDefault(p => p.Id == id && !p.Terkonfirmasi);
-                    if (user == null) return Results.NotFound("Data tidak ditemukan");
-                    if (jam.GetUtcNow() <= user.OtpBerlakuSampai) return Results.BadRequest("Token belum expired");
+                    if (user == null) return TidakAda("Data tidak ditemukan");
+                    if (jam.GetUtcNow() <= user.OtpBerlakuSampai) return Gagal("Token belum expired");
                     KirimOtp(user, surat, jam);
                     return Results.Text("OK");
                 }
@@ -98,7 +102,7 @@ namespace StubApi
                 lock (data)
                 {
                     var user = data.Pengguna.FirstOrDefault(p => p.Id == id);
-                    if (user == null) return Results.NotFound("Data tidak ditemukan");
+                    if (user == null) return TidakAda("Data tidak ditemukan");
                     return Results.Text(((int)Math.Floor((user.OtpBerlakuSampai - jam.GetUtcNow()).TotalSeconds)).ToString());
                 }
             });
@@ -109,9 +113,9 @@ namespace StubApi
                 {
                     var user = data.Pengguna.FirstOrDefault(p => p.Email.Equals(m.EmailAddress, StringComparison.OrdinalIgnoreCase));
                     if (user == null || user.PasswordHash != Data.Hash(m.Password ?? ""))
-                        return Results.BadRequest("Email atau password yang anda masukkan salah");
+                        return Gagal("Email atau password yang anda masukkan salah");
                     if (!user.Terkonfirmasi)
-                        return Results.BadRequest("Email belum dikonfirmasi, silakan masukkan kode OTP yang dikirim ke email anda|||" + user.Id);
+                        return Gagal("Email belum dikonfirmasi, silakan masukkan kode OTP yang dikirim ke email anda|||" + user.Id);
                     var token = Data.TokenBaru();
                     data.Sesi[token] = user;
                     return Results.Json(new { token, id = user.Id, pp = user.PP, statusIdCard = user.StatusIdCard, statusKehamilan = user.Hpht != null ? 1 : 0 });
@@ -123,7 +127,7 @@ namespace StubApi
                 lock (data)
                 {
                     var user = data.Pengguna.FirstOrDefault(p => p.Email.Equals(email, StringComparison.OrdinalIgnoreCase));
-                    if (user == null) return Results.NotFound("Email tidak terdaftar");
+                    if (user == null) return TidakAda("Email tidak terdaftar");
                     user.TokenReset = Data.TokenBaru();
                     surat.Kirim(user.Email, $"Buat password baru: /BuatPasswordBaru?Id={user.TokenReset}&Email={Uri.EscapeDataString(user.Email)}");
                     return Results.Text("OK");
@@ -136,7 +140,7 @@ namespace StubApi
                 {
                     var user = data.Pengguna.FirstOrDefault(p => p.Email.Equals(r.EmailAddress, StringComparison.OrdinalIgnoreCase));
                     if (user == null || user.TokenReset == null || user.TokenReset != r.Token)
-                        return Results.BadRequest("Tautan reset password tidak valid atau sudah dipakai");
+                        return Gagal("Tautan reset password tidak valid atau sudah dipakai");
                     user.PasswordHash = Data.Hash(r.Password);
                     user.TokenReset = null;
                     return Results.Text("OK");
@@ -179,14 +183,14 @@ namespace StubApi
             api.MapPost("Pasien/UploadPP", async (HttpContext c, IConfiguration config) =>
             {
                 var nama = await SimpanFile(c, config);
-                if (nama == null) return Results.BadRequest("File tidak ada");
+                if (nama == null) return Gagal("File tidak ada");
                 U(c).PP = nama;
                 return Results.Text(nama);
             }).DisableAntiforgery();
             api.MapPost("Pasien/UploadKTP", async (HttpContext c, IConfiguration config) =>
             {
                 var nama = await SimpanFile(c, config);
-                if (nama == null) return Results.BadRequest("File tidak ada");
+                if (nama == null) return Gagal("File tidak ada");
                 U(c).StatusIdCard = 3;
                 return Results.Text(nama);
             }).DisableAntiforgery();

@@ -201,6 +201,8 @@ public class Login : ComponentBase
             }
             else
             {
+                // Shows the alert above the form as well as the toast.
+                response = false;
                 _toastService.ShowError(cek.Isi, "Gagal Login");
             }
         }
