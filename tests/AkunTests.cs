@@ -68,8 +68,7 @@ public class AkunTests : KonteksUji
     {
         var app = Buka("/registrasi");
         app.Find("#passwordView").Input(password);
-        var baris = app.FindAll(".syaratPass .kondisi > div").Select(d => d.ClassName);
-        Assert.Equal(kelas, string.Join(" ", baris));
+        app.WaitForAssertion(() => Assert.Equal(kelas, string.Join(" ", app.FindAll(".syaratPass .kondisi > div").Select(d => d.ClassName))));
     }
 
     private static void IsiOtp(IRenderedComponent<App> app, string otp)
@@ -161,7 +160,7 @@ public class AkunTests : KonteksUji
         IsiLogin(app, "siti@contoh.id", "Rahasia#1");
         app.WaitForAssertion(() => Assert.Contains("Selamat Datang,", app.Markup));
         Assert.Equal("http://localhost/", Nav.Uri);
-        Assert.NotEmpty(app.FindAll("#navbarBawah"));
+        app.WaitForAssertion(() => Assert.NotEmpty(app.FindAll("#navbarBawah")));
         app.WaitForAssertion(() => Assert.Contains("Siti Aminah", app.Find("#indexDashboard .header").TextContent));
     }
 

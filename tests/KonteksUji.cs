@@ -84,6 +84,13 @@ public abstract class KonteksUji : BunitContext
     }
 }
 
+/// <summary>bUnit's waits block a pool thread each; on two cores the pool must start with more.</summary>
+internal static class KolamThread
+{
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void Naikkan() => ThreadPool.SetMinThreads(32, 32);
+}
+
 public class JamUji : TimeProvider
 {
     public DateTimeOffset Sekarang { get; set; } = DateTimeOffset.UtcNow;
