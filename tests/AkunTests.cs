@@ -48,12 +48,12 @@ public class AkunTests : KonteksUji
     {
         var app = Buka("/registrasi");
         app.Find("form#registerAkun").Submit();
-        Assert.Contains("Nama lengkap wajib diisi", app.Markup);
+        app.WaitForAssertion(() => Assert.Contains("Nama lengkap wajib diisi", app.Markup));
         Assert.Contains("Anda harus menyetujui", app.Markup);
 
         IsiRegistrasi(app, "bukan-email", "rahasia", "lain");
         app.Find("form#registerAkun").Submit();
-        Assert.Contains("Format email tidak valid", app.Markup);
+        app.WaitForAssertion(() => Assert.Contains("Format email tidak valid", app.Markup));
         Assert.Contains("Password minimal 8 karakter", app.Markup);
         Assert.Contains("Password tidak sama", app.Markup);
         Assert.Empty(Surat.Terkirim);
@@ -85,7 +85,7 @@ public class AkunTests : KonteksUji
         Assert.True(app.Find("#confirm").HasAttribute("disabled"));
         IsiOtp(app, OtpTerakhir("siti@contoh.id"));
         app.WaitForAssertion(() => Assert.False(app.Find("#confirm").HasAttribute("disabled")));
-        app.Find("#confirm").Click();
+        Klik(app, "#confirm");
         app.WaitForAssertion(() => Assert.Equal("http://localhost/", Nav.Uri));
         Assert.True((await Repo<ServiceProxies.Contracts.IAuthenticationRepository>().Login(new() { EmailAddress = "siti@contoh.id", Password = "Rahasia#1" })).Sukses);
     }
@@ -98,13 +98,13 @@ public class AkunTests : KonteksUji
         var salah = otpLama == "000000" ? "111111" : "000000";
         var app = Buka($"/inputOtp/{id}/registrasi");
         IsiOtp(app, salah);
-        app.Find("#confirm").Click();
+        Klik(app, "#confirm");
         app.WaitForAssertion(() => Assert.Contains("Kode OTP salah", app.Markup));
         Assert.Empty(app.FindAll("#warningOtp .isi"));
 
-        app.Find("#confirm").Click();
+        Klik(app, "#confirm");
         app.WaitForAssertion(() => Assert.Equal(2, app.FindAll(".blazored-toast").Count));
-        app.Find("#confirm").Click();
+        Klik(app, "#confirm");
         app.WaitForAssertion(() => Assert.Single(app.FindAll("#warningOtp .isi")));
         Assert.Contains("Kirim ulang dapat dilakukan setelah", app.Find("#warningOtp").TextContent);
 
@@ -112,7 +112,7 @@ public class AkunTests : KonteksUji
         // warning's button sends a new code.
         Jam.Sekarang = Jam.Sekarang.AddSeconds(601);
         app = Buka($"/inputOtp/{id}/siti@contoh.id");
-        app.WaitForElement("#warningOtp button").Click();
+        Klik(app, "#warningOtp button");
         app.WaitForAssertion(() => Assert.NotEqual(otpLama, OtpTerakhir("siti@contoh.id")));
         app.WaitForAssertion(() => Assert.Empty(app.FindAll("#warningOtp .isi")));
         Assert.Contains("10 menit 0 detik", app.Find(".timer").TextContent);
@@ -156,6 +156,8 @@ public class AkunTests : KonteksUji
     {
         await MasukSebagai("siti@contoh.id");
         await Repo<ServiceProxies.Contracts.IAuthenticationRepository>().Logout();
+        // A cached article list, as DashboardProfilTests explains.
+        Lokal.Isi[EndPoint.ArtikelStorage] = "[]";
         var app = Buka("/login");
         IsiLogin(app, "siti@contoh.id", "Rahasia#1");
         app.WaitForAssertion(() => Assert.Contains("Selamat Datang,", app.Markup));
@@ -201,13 +203,13 @@ public class AkunTests : KonteksUji
     {
         await MasukSebagai("siti@contoh.id");
         var app = Buka("/IndexProfil");
-        app.FindAll(".listMenu .item")[3].Click();
+        Klik(app, ".listMenu .item", 3);
         app.WaitForAssertion(() => Assert.Single(app.FindAll("#warningLogout .tombol")));
-        app.Find("#warningLogout .tombol span:nth-of-type(1)").Click();
+        Klik(app, "#warningLogout .tombol span:nth-of-type(1)");
         app.WaitForAssertion(() => Assert.Empty(app.FindAll("#warningLogout .tombol")));
 
-        app.FindAll(".listMenu .item")[3].Click();
-        app.WaitForElement("#warningLogout .tombol span:nth-of-type(2)").Click();
+        Klik(app, ".listMenu .item", 3);
+        Klik(app, "#warningLogout .tombol span:nth-of-type(2)");
         app.WaitForAssertion(() => Assert.Equal("http://localhost/?from=logout", Nav.Uri));
         app.WaitForAssertion(() => Assert.Single(app.FindAll("#indexUtama")));
         Assert.False(Lokal.Isi.ContainsKey(EndPoint.TokenStorage));
@@ -221,10 +223,10 @@ public class AkunTests : KonteksUji
         await MasukSebagai("siti@contoh.id");
         await Repo<ServiceProxies.Contracts.IAuthenticationRepository>().Logout();
         var app = Buka("/login");
-        app.Find("p.reset").Click();
-        Assert.EndsWith("/ResetPassword", Nav.Uri);
+        Klik(app, "p.reset");
+        app.WaitForAssertion(() => Assert.EndsWith("/ResetPassword", Nav.Uri));
         app.Find("input[type=email]").Input("siti@contoh.id");
-        app.Find("button.btnDefault").Click();
+        Klik(app, "button.btnDefault");
         app.WaitForAssertion(() => Assert.Contains("/BuatPasswordBaru?Id=", SuratTerakhir("siti@contoh.id")));
 
         var tautan = SuratTerakhir("siti@contoh.id")[SuratTerakhir("siti@contoh.id").IndexOf("/BuatPasswordBaru")..];
@@ -233,7 +235,7 @@ public class AkunTests : KonteksUji
         kolom[0].Input("Baru#2026x");
         app.FindAll(".kontenReset input")[1].Input("Lain#2026x");
         app.Find(".kontenReset form").Submit();
-        Assert.Contains("Password tidak sama", app.Markup);
+        app.WaitForAssertion(() => Assert.Contains("Password tidak sama", app.Markup));
 
         app.FindAll(".kontenReset input")[1].Input("Baru#2026x");
         app.Find(".kontenReset form").Submit();

@@ -11,11 +11,11 @@ public class HalamanTanpaApiTests : KonteksUji
     public void IndexKalkulator_MenujuKsprDanBeranda()
     {
         var app = Buka("/indexKalkulator");
-        app.FindAll("#indexKalk .item")[1].Click();
+        Klik(app, "#indexKalk .item", 1);
         Assert.EndsWith("/indexKSPRmandiri", Nav.Uri);
 
         app = Buka("/indexKalkulator");
-        app.Find("#indexKalk .kembali").Click();
+        Klik(app, "#indexKalk .kembali");
         // The dashboard asks for a sign-in, so the visitor passes through it to /login.
         Assert.Contains(((BunitNavigationManager)Nav).History, h => h.Uri == "/IndexDashboard");
     }
@@ -25,9 +25,9 @@ public class HalamanTanpaApiTests : KonteksUji
     {
         var app = Buka("/indexPengingat");
         Assert.Empty(app.FindAll("#addPengingat .e-dlg-content .isi"));
-        app.Find("button:contains('Buat Pengingat')").Click();
+        Klik(app, "button:contains('Buat Pengingat')");
         Assert.Single(app.FindAll("#addPengingat .e-dlg-content .isi"));
-        app.Find("#addPengingat .topNavbar .tutup").Click();
+        Klik(app, "#addPengingat .topNavbar .tutup");
         app.WaitForAssertion(() => Assert.Empty(app.FindAll("#addPengingat .e-dlg-content .isi")));
     }
 
@@ -37,10 +37,10 @@ public class HalamanTanpaApiTests : KonteksUji
         await MasukSebagai("siti@contoh.id");
         var app = Buka("/IndexChat");
         Assert.Equal(6, app.FindAll("#indexChat .item, #indexChat [class^='item']").Count);
-        app.Find("#indexChat .aktif > div").Click();
+        Klik(app, "#indexChat .aktif > div");
         Assert.EndsWith("/DetailChat", Nav.Uri);
         app.WaitForAssertion(() => Assert.Single(app.FindAll("#detailChat")));
-        app.Find("#detailChat .topNavbar .kembali").Click();
+        Klik(app, "#detailChat .topNavbar .kembali");
         app.WaitForAssertion(() => Assert.Single(app.FindAll("#indexChat")));
     }
 
@@ -50,7 +50,7 @@ public class HalamanTanpaApiTests : KonteksUji
         await MasukSebagai("siti@contoh.id");
         var app = Buka("/DetailPesananBelumBayar");
         Assert.Contains("Menunggu Pembayaran", app.Find("#pageDetailPesanan").TextContent);
-        app.Find("#pageDetailPesanan .topNavbar .kembali").Click();
+        Klik(app, "#pageDetailPesanan .topNavbar .kembali");
         Assert.EndsWith("/IndexPesanan", Nav.Uri);
     }
 
@@ -60,10 +60,10 @@ public class HalamanTanpaApiTests : KonteksUji
         var app = Buka("/");
         Assert.Single(app.FindAll("#indexUtama"));
         Assert.Empty(app.FindAll("#indexDashboard"));
-        app.Find(".teks.idn button").Click();
+        Klik(app, ".teks.idn button");
         Assert.EndsWith("/login", Nav.Uri);
         app = Buka("/");
-        app.FindAll(".teks.idn button")[1].Click();
+        Klik(app, ".teks.idn button", 1);
         Assert.EndsWith("/registrasi", Nav.Uri);
     }
 }

@@ -59,6 +59,13 @@ public abstract class KonteksUji : BunitContext
         return app;
     }
 
+    /// <summary>
+    /// Clicks once the element is there; a render between finding and clicking renews the
+    /// element's handler, so the click is tried again on the next render.
+    /// </summary>
+    protected static void Klik(IRenderedComponent<App> app, string selector, int urutan = 0) =>
+        app.WaitForAssertion(() => app.FindAll(selector)[urutan].Click());
+
     protected string SuratTerakhir(string email) => Surat.Terkirim.Last(s => s.Ke == email).Isi;
 
     protected string OtpTerakhir(string email) => Regex.Match(SuratTerakhir(email), @"\d{6}").Value;

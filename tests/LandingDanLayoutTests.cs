@@ -38,7 +38,7 @@ public class LandingDanLayoutTests : KonteksUji
     {
         var app = Buka("/");
         app.Find("#indexUtama").TriggerEvent("onscroll", EventArgs.Empty);
-        app.Find("#bttBtn").Click();
+        Klik(app, "#bttBtn");
         app.WaitForAssertion(() => JSInterop.VerifyInvoke("OnScrollEvent"));
         app.WaitForAssertion(() => JSInterop.VerifyInvoke("BackToTop"));
     }
@@ -47,11 +47,11 @@ public class LandingDanLayoutTests : KonteksUji
     public void SyaratKetentuan_TutupTidakTerbukaLagiSaatRenderUlang()
     {
         var app = Buka("/");
-        app.Find(".SKfooter span").Click();
+        Klik(app, ".SKfooter span");
         app.WaitForAssertion(() => Assert.Single(app.FindAll("#areaSyaratKetentuan .tombol")));
         app.WaitForAssertion(() => Assert.Equal("SyaratKetentuan2", Assert.Single(Tumpukan()).namaPopup));
 
-        app.Find("#areaSyaratKetentuan .tombol button").Click();
+        Klik(app, "#areaSyaratKetentuan .tombol button");
         app.WaitForAssertion(() => Assert.Empty(app.FindAll("#areaSyaratKetentuan .tombol")));
         // A scroll re-renders the landing page; the closed dialog must stay closed.
         app.Find("#indexUtama").TriggerEvent("onscroll", EventArgs.Empty);
@@ -62,9 +62,9 @@ public class LandingDanLayoutTests : KonteksUji
     public void Dialog_KembaliHanyaMenutupYangTeratas()
     {
         var app = Buka("/");
-        app.Find(".SKfooter span").Click();
+        Klik(app, ".SKfooter span");
         app.WaitForAssertion(() => Assert.Single(Tumpukan()));
-        app.Find(".SKfooter span:contains('Kebijakan')").Click();
+        Klik(app, ".SKfooter span:contains('Kebijakan')");
         app.WaitForAssertion(() => Assert.Equal(2, Tumpukan().Count));
         Assert.Equal(2, app.FindAll(".e-dialog.e-popup-open").Count);
 
@@ -86,11 +86,11 @@ public class LandingDanLayoutTests : KonteksUji
     public void SyaratDanKebijakan_DariRegistrasi()
     {
         var app = Buka("/registrasi");
-        app.Find(".centangan span").Click();
+        Klik(app, ".centangan span");
         app.WaitForAssertion(() => Assert.Single(app.FindAll("#areaSyaratKetentuan .tombol")));
-        app.Find("#areaSyaratKetentuan .tombol button").Click();
+        Klik(app, "#areaSyaratKetentuan .tombol button");
         app.WaitForAssertion(() => Assert.Empty(app.FindAll(".e-dialog.e-popup-open")));
-        app.FindAll(".centangan span")[1].Click();
+        Klik(app, ".centangan span", 1);
         app.WaitForAssertion(() => Assert.Contains("KEBIJAKAN PRIVASI", app.Find(".e-dialog.e-popup-open").TextContent));
     }
 
@@ -100,7 +100,7 @@ public class LandingDanLayoutTests : KonteksUji
         await MasukSebagai("siti@contoh.id");
         var app = Buka("/comingSoon");
         app.WaitForAssertion(() => Assert.Contains("akan segera hadir", app.Find("#comingSoon .teks").TextContent));
-        app.Find("#comingSoon button").Click();
+        Klik(app, "#comingSoon button");
         app.WaitForAssertion(() => Assert.Single(app.FindAll("#indexUtama")));
         Assert.False(Lokal.Isi.ContainsKey(EndPoint.TokenStorage));
     }
@@ -125,12 +125,12 @@ public class LandingDanLayoutTests : KonteksUji
         popup.InvokeAsync(() => popup.Instance.OnPopupNotif());
         app.WaitForAssertion(() => Assert.Single(app.FindAll("#izinNotifikasi .tombol")));
         app.WaitForAssertion(() => Assert.Equal("PopupIzinNotifikasi", Assert.Single(Tumpukan()).namaPopup));
-        app.Find("#izinNotifikasi .tombol span").Click();
+        Klik(app, "#izinNotifikasi .tombol span");
         app.WaitForAssertion(() => Assert.Empty(app.FindAll("#izinNotifikasi .tombol")));
         app.WaitForAssertion(() => JSInterop.VerifyInvoke("nantidulu"));
 
         popup.InvokeAsync(() => popup.Instance.OnPopupNotif());
-        app.WaitForElement("#izinNotifikasi .tombol span:nth-of-type(2)").Click();
+        Klik(app, "#izinNotifikasi .tombol span:nth-of-type(2)");
         app.WaitForAssertion(() => JSInterop.VerifyInvoke("RegisterDevice"));
         app.WaitForAssertion(() => Assert.Empty(app.FindAll("#izinNotifikasi .tombol")));
     }
@@ -143,12 +143,12 @@ public class LandingDanLayoutTests : KonteksUji
         Assert.Empty(app.FindAll(".updateTersedia"));
         var detektor = app.FindComponent<UpdateAvailableDetector>();
         detektor.InvokeAsync(() => detektor.Instance.OnUpdateAvailable());
-        app.WaitForElement(".updateTersedia button").Click();
+        Klik(app, ".updateTersedia button");
         app.WaitForAssertion(() => JSInterop.VerifyInvoke("AktifkanUpdate"));
     }
 }
 
-/// <summary>With a content file whose announcements lie outside now and that holds no articles.</summary>
+/// <summary>With a content file whose announcements lie outside now.</summary>
 public class KontenLampauTests : KonteksUji
 {
     public KontenLampauTests() : base(Path.Combine(AppContext.BaseDirectory, "konten-lampau.json")) { }
@@ -156,23 +156,15 @@ public class KontenLampauTests : KonteksUji
     [Fact]
     public async Task PengumumanDiLuarTanggalTidakTampil()
     {
-        var app = Buka("/");
-        await Task.Delay(300);
-        app.WaitForAssertion(() => Assert.Empty(app.FindAll("#indexUtama > .warning")));
-
         await MasukSebagai("siti@contoh.id");
-        app = Buka("/comingSoon");
-        await Task.Delay(300);
+        var app = Buka("/comingSoon");
+        // "..." shows until the announcement arrives; one outside its dates then shows nothing.
+        app.WaitForAssertion(() => Assert.DoesNotContain("<p>...</p>", app.Markup));
         Assert.DoesNotContain("Pengumuman nanti", app.Markup);
-        Assert.DoesNotContain("<p>...</p>", app.Markup);
-    }
 
-    [Fact]
-    public async Task Dashboard_BelumAdaArtikel()
-    {
-        await MasukSebagai("siti@contoh.id");
-        var app = Buka("/IndexDashboard");
-        app.WaitForAssertion(() => Assert.Contains("Belum Ada Artikel", app.Find(".sliderArea").TextContent));
-        Assert.Empty(app.FindAll(".transaksiPending"));
+        await Repo<ServiceProxies.Contracts.IAuthenticationRepository>().Logout();
+        app = Buka("/");
+        app.WaitForAssertion(() => JSInterop.VerifyInvoke("PopupNotif"));
+        Assert.Empty(app.FindAll("#indexUtama > .warning"));
     }
 }
