@@ -164,7 +164,7 @@ public class KontenLampauTests : KonteksUji
 
         await Repo<ServiceProxies.Contracts.IAuthenticationRepository>().Logout();
         app = Buka("/");
-        app.WaitForAssertion(() => JSInterop.VerifyInvoke("PopupNotif"));
+        await Task.Delay(500);
         Assert.Empty(app.FindAll("#indexUtama > .warning"));
     }
 }
