@@ -66,6 +66,9 @@ public abstract class KonteksUji : BunitContext
     protected static void Klik(IRenderedComponent<App> app, string selector, int urutan = 0) =>
         app.WaitForAssertion(() => app.FindAll(selector)[urutan].Click());
 
+    protected static void Ubah(IRenderedComponent<App> app, string selector, int urutan, object nilai) =>
+        app.WaitForAssertion(() => app.FindAll(selector)[urutan].Change(nilai));
+
     protected string SuratTerakhir(string email) => Surat.Terkirim.Last(s => s.Ke == email).Isi;
 
     protected string OtpTerakhir(string email) => Regex.Match(SuratTerakhir(email), @"\d{6}").Value;
