@@ -85,9 +85,17 @@ public class AkunTests : KonteksUji
         Assert.True(app.Find("#confirm").HasAttribute("disabled"));
         IsiOtp(app, OtpTerakhir("siti@contoh.id"));
         app.WaitForAssertion(() => Assert.False(app.Find("#confirm").HasAttribute("disabled")));
+        var halaman = app.FindComponent<Pages.Users.InputOtp>().Instance;
         Klik(app, "#confirm");
         app.WaitForAssertion(() => Assert.Equal("http://localhost/", Nav.Uri));
         Assert.True((await Repo<ServiceProxies.Contracts.IAuthenticationRepository>().Login(new() { EmailAddress = "siti@contoh.id", Password = "Rahasia#1" })).Sukses);
+
+        // The page is gone, and so is its countdown.
+        app.WaitForAssertion(() => Assert.Empty(app.FindComponents<Pages.Users.InputOtp>()));
+        int Sisa() => (int)typeof(Pages.Users.InputOtp).GetProperty("Count", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.GetValue(halaman)!;
+        var sisa = Sisa();
+        await Task.Delay(2200);
+        Assert.Equal(sisa, Sisa());
     }
 
     [Fact]

@@ -11,11 +11,7 @@ namespace LormeNix.Tests;
 /// <summary>Dashboard, profile and personal data of a signed-in user.</summary>
 public class DashboardProfilTests : KonteksUji
 {
-    /// <summary>
-    /// A visit with no cached articles awaits the API with ConfigureAwait(false) and renders from
-    /// that continuation: fine on the browser's single thread, not under bUnit. The dashboard tests
-    /// therefore start with a cached list, which the API's answer replaces.
-    /// </summary>
+    /// <summary>A cached list, which the API's answer replaces.</summary>
     private void CacheArtikel() => Lokal.Isi[EndPoint.ArtikelStorage] =
         "[{\"Id\":9,\"Judul\":\"Artikel Tersimpan\",\"Kategori\":\"Lama\",\"alamatHeader\":\"\",\"rec_insert\":\"2026-01-01T00:00:00Z\"}]";
 
@@ -52,6 +48,16 @@ public class DashboardProfilTests : KonteksUji
         Assert.DoesNotContain("Artikel Tersimpan", app.Markup);
         app.WaitForAssertion(() => Assert.Equal(new[] { 2, 1, 3 },
             System.Text.Json.JsonSerializer.Deserialize<List<ArtikelModel>>(Lokal.Isi[EndPoint.ArtikelStorage])!.Select(a => a.Id)));
+    }
+
+    [Fact]
+    public async Task Dashboard_TanpaCacheArtikelDariApi()
+    {
+        await MasukSebagai("siti@contoh.id");
+        var app = Buka("/IndexDashboard");
+        app.WaitForAssertion(() => Assert.Equal(3, app.FindAll(".itemArtikel").Count));
+        Assert.Empty(app.FindAll(".sliderArea .wave"));
+        app.WaitForAssertion(() => Assert.Equal(3, System.Text.Json.JsonSerializer.Deserialize<List<ArtikelModel>>(Lokal.Isi[EndPoint.ArtikelStorage])!.Count));
     }
 
     [Fact]
@@ -131,6 +137,19 @@ public class DashboardProfilTests : KonteksUji
         app.WaitForAssertion(() => Assert.Equal(usia, app.FindAll(".teks div span").Select(s => s.TextContent).FirstOrDefault(t => t.EndsWith("Tahun"))));
         Assert.Equal(hamil ? "1" : "0", Lokal.Isi[EndPoint.StatusKehamilanAktifStorage]);
         Assert.Contains("App Version " + EndPoint.VersionApp, app.Find(".versi").TextContent);
+    }
+
+    [Fact]
+    public async Task ProfilDanDataDiri_TanpaStatusTersimpan()
+    {
+        await MasukSebagai("siti@contoh.id");
+        Lokal.Isi.Remove(EndPoint.StatusKehamilanAktifStorage);
+        Lokal.Isi.Remove(EndPoint.VerifikasiIDCardStorage);
+        var app = Buka("/IndexProfil");
+        app.WaitForAssertion(() => Assert.Equal("Belum Program", app.Find(".teks div span:last-child").TextContent));
+        app = Buka("/DataDiriPasien");
+        app.WaitForAssertion(() => Assert.Equal("Belum Verifikasi", app.Find(".belumVerif").TextContent));
+        app.WaitForAssertion(() => Assert.Equal("S-1", DataDiri(app)["Pendidikan Terakhir"]));
     }
 
     [Fact]

@@ -50,6 +50,7 @@ public class HalamanTanpaApiTests : KonteksUji
         await MasukSebagai("siti@contoh.id");
         var app = Buka("/DetailPesananBelumBayar");
         Assert.Contains("Menunggu Pembayaran", app.Find("#pageDetailPesanan").TextContent);
+        Assert.Contains("Total Pembayaran", app.Find("#pageDetailPesanan .isi .rincian").TextContent);
         Klik(app, "#pageDetailPesanan .topNavbar .kembali");
         Assert.EndsWith("/IndexPesanan", Nav.Uri);
     }

@@ -53,6 +53,7 @@ public class LandingDanLayoutTests : KonteksUji
 
         Klik(app, "#areaSyaratKetentuan .tombol button");
         app.WaitForAssertion(() => Assert.Empty(app.FindAll("#areaSyaratKetentuan .tombol")));
+        app.WaitForAssertion(() => Assert.Empty(Tumpukan()));
         // A scroll re-renders the landing page; the closed dialog must stay closed.
         app.Find("#indexUtama").TriggerEvent("onscroll", EventArgs.Empty);
         Assert.Empty(app.FindAll("#areaSyaratKetentuan .tombol"));
@@ -80,6 +81,28 @@ public class LandingDanLayoutTests : KonteksUji
 
         Nav.NavigateTo("/login");
         app.WaitForAssertion(() => Assert.EndsWith("/login", Nav.Uri));
+    }
+
+    [Fact]
+    public void Dialog_TutupDanOverlayMelepasEntriTumpukan()
+    {
+        var app = Buka("/");
+        Klik(app, ".SKfooter span");
+        Klik(app, ".SKfooter span:contains('Kebijakan')");
+        app.WaitForAssertion(() => Assert.Equal(2, Tumpukan().Count));
+        Klik(app, ".e-dialog.e-popup-open .tombol button", 1);
+        app.WaitForAssertion(() => Assert.Equal("SyaratKetentuan2", Assert.Single(Tumpukan()).namaPopup));
+
+        // The terms dialog, now on top, takes the back.
+        Nav.NavigateTo("/login");
+        app.WaitForAssertion(() => Assert.Empty(app.FindAll(".e-dialog.e-popup-open")));
+        Assert.Equal("http://localhost/", Nav.Uri);
+
+        Klik(app, ".SKfooter span:contains('Kebijakan')");
+        app.WaitForAssertion(() => Assert.Single(Tumpukan()));
+        Klik(app, ".e-dlg-overlay");
+        app.WaitForAssertion(() => Assert.Empty(app.FindAll(".e-dialog.e-popup-open")));
+        app.WaitForAssertion(() => Assert.Empty(Tumpukan()));
     }
 
     [Fact]
@@ -128,6 +151,7 @@ public class LandingDanLayoutTests : KonteksUji
         Klik(app, "#izinNotifikasi .tombol span");
         app.WaitForAssertion(() => Assert.Empty(app.FindAll("#izinNotifikasi .tombol")));
         app.WaitForAssertion(() => JSInterop.VerifyInvoke("nantidulu"));
+        app.WaitForAssertion(() => Assert.Empty(Tumpukan()));
 
         popup.InvokeAsync(() => popup.Instance.OnPopupNotif());
         Klik(app, "#izinNotifikasi .tombol span:nth-of-type(2)");

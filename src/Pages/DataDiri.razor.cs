@@ -309,8 +309,8 @@ public class DataDiriPasien : ComponentBase
     protected override async Task OnInitializedAsync()
     {
         // The cached status lets the chip appear before the server answers. OnAfterRenderAsync
-        // replaces it with the server value.
-        statusIdCard = Int32.Parse(await _kelasBumilRepo.AmbilDataLocalStringOnly(EndPoint.VerifikasiIDCardStorage));
+        // replaces it with the server value; with none stored yet it starts at 0.
+        Int32.TryParse(await _kelasBumilRepo.AmbilDataLocalStringOnly(EndPoint.VerifikasiIDCardStorage), out statusIdCard);
     }
 
     protected override async Task OnAfterRenderAsync(bool firstRender)

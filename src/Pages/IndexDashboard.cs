@@ -279,9 +279,12 @@ namespace LormeNix.Pages
             // second request.
             if (ArtikelModels == null)
             {
+                // The skeleton shows while the request runs; the continuation stays on the
+                // renderer's context for the StateHasChanged below.
                 isArtikelLoading = true;
-                ArtikelModels = await _artikelRepo.Get(Static.EndPoint.ArtikelPasienTigaTerbaruEndPoint)
-                          .ConfigureAwait(isArtikelLoading = false);
+                StateHasChanged();
+                ArtikelModels = await _artikelRepo.Get(Static.EndPoint.ArtikelPasienTigaTerbaruEndPoint);
+                isArtikelLoading = false;
                 await _artikelRepo.UbahDataLokal(ArtikelModels);
             }
 

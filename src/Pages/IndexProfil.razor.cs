@@ -217,9 +217,8 @@ public class IndexProfil : ComponentBase
     protected override async Task OnInitializedAsync()
     {
         // Shows the last stored pregnancy status before the server check in OnAfterRenderAsync
-        // completes. The stored value must be integer text; int.Parse throws otherwise and
-        // initialization fails.
-        statusKehamilan = int.Parse(await _kelasBumilRepo.AmbilDataLocalStringOnly(StatusKehamilanAktifStorage));
+        // completes. With no stored value yet the status starts at 0 until the server answers.
+        int.TryParse(await _kelasBumilRepo.AmbilDataLocalStringOnly(StatusKehamilanAktifStorage), out statusKehamilan);
     }
     int statusKehamilan;
     /// <summary>

@@ -127,6 +127,18 @@ namespace ServiceProxies
 
         public async Task UbahDataLokalWithClassList(List<ListPopUp> list, string key) =>
             await _localStorage.SetItemAsync(key, list);
+
+        /// <summary>Removes the newest entry of that popup, if it is still there.</summary>
+        public async Task HapusDataLokalWithClassList(string namaPopup, string key)
+        {
+            var list = await AmbilDataLocalWithClassList(key);
+            var popup = list?.LastOrDefault(x => x.namaPopup == namaPopup);
+            if (popup != null)
+            {
+                list!.Remove(popup);
+                await UbahDataLokalWithClassList(list, key);
+            }
+        }
     }
 
     public class KSPRMandiriRepository : RepositoryDasar, IKSPRMandiriRepository

@@ -10,7 +10,7 @@ namespace LormeNix.Shared
     /// Bottom navigation bar, shown only to authorized users and hidden on pages whose URL contains
     /// one of the fragments listed in Lakukan.
     /// </summary>
-    public class NavbarMobile : ComponentBase
+    public class NavbarMobile : ComponentBase, IDisposable
     {
         [Inject] NavigationManager _nav { get; set; }
 
@@ -76,6 +76,8 @@ namespace LormeNix.Shared
             _nav.LocationChanged += LocationChanged;
             base.OnInitialized();
         }
+
+        public void Dispose() => _nav.LocationChanged -= LocationChanged;
 
         private void LocationChanged(object sender, Microsoft.AspNetCore.Components.Routing.LocationChangedEventArgs e)
         {

@@ -16,7 +16,7 @@ namespace LormeNix.Shared
     /// On open it pushes an entry onto the stored popup stack so that in-app navigation, such as
     /// back, closes it instead of leaving the page.
     /// </summary>
-    public class PopupIzinNotifikasi : ComponentBase
+    public class PopupIzinNotifikasi : ComponentBase, IDisposable
     {
         /// <summary>
         /// Every selector is scoped by the dialog ID "izinNotifikasi", so the ID below must keep
@@ -147,10 +147,10 @@ namespace LormeNix.Shared
                 dialog.AddAttribute(22, "Duration", 200d);
                 dialog.CloseComponent();
                 dialog.OpenComponent<DialogEvents>(23);
-                // Both a finished close and a click on the overlay go through Tutup, so the
-                // parent's bound value always learns the dialog is shut.
+                // A click on the overlay closes the dialog, and every finished close goes through
+                // Tutup, so the parent's bound value always learns the dialog is shut.
                 dialog.AddAttribute(24, "Closed", EventCallback.Factory.Create<CloseEventArgs>(this, Tutup));
-                dialog.AddAttribute(25, "OnOverlayModalClick", EventCallback.Factory.Create<OverlayModalClickEventArgs>(this, Tutup));
+                dialog.AddAttribute(25, "OnOverlayModalClick", EventCallback.Factory.Create<OverlayModalClickEventArgs>(this, () => IsBuka = false));
                 // Pushing onto the stack on open makes this dialog the top entry that
                 // TutupModalDariNavigation looks for.
                 dialog.AddAttribute(26, "OnOpen", EventCallback.Factory.Create<BeforeOpenEventArgs>(this, Buka));
@@ -237,8 +237,14 @@ namespace LormeNix.Shared
         {
             // The last argument is the method name JavaScript calls back on the reference. It must
             // match the JSInvokable name below.
-            await _jsRuntime.InvokeAsync<object>("PopupNotif", DotNetObjectReference.Create(this), "OnPopupNotif");
+            _ref = DotNetObjectReference.Create(this);
+            await _jsRuntime.InvokeAsync<object>("PopupNotif", _ref, "OnPopupNotif");
         }
+
+        private DotNetObjectReference<PopupIzinNotifikasi>? _ref;
+
+        /// <summary>Once the component is gone, JavaScript can no longer call back into it.</summary>
+        public void Dispose() => _ref?.Dispose();
 
         /// <summary>
         /// This call comes from JavaScript rather than a Blazor event, so it needs StateHasChanged
@@ -253,11 +259,12 @@ namespace LormeNix.Shared
         }
 
         /// <summary>
-        /// Leaves the stored stack entry in place. Only TutupModalDariNavigation removes it.
+        /// Every way of closing ends here, so the stack entry goes however the dialog was closed.
         /// </summary>
         private async Task Tutup()
         {
             IsBuka = false;
+            await _listPopup.HapusDataLokalWithClassList("PopupIzinNotifikasi", Static.EndPoint.listPopUpStorage);
             await IsBukaChanged.InvokeAsync(IsBuka);
         }
 

@@ -8,7 +8,7 @@ using SharedComponent.Static;
 namespace LormeNix.Pages.Users
 {
     [Route("/inputOtp/{id}/{email}")]
-    public partial class InputOtp
+    public partial class InputOtp : IDisposable
     {
         [Parameter] public string? id { get; set; }
 
@@ -79,10 +79,12 @@ namespace LormeNix.Pages.Users
             }
         }
 
+        private System.Threading.Timer? timer;
+
         private void StartCountdown()
         {
-            // Timer untuk update UI tiap detik
-            System.Threading.Timer? timer = null;
+            // Timer untuk update UI tiap detik; a resend replaces the old one, so only one counts.
+            timer?.Dispose();
             // The first tick comes after one second, then one every second. Count is in seconds,
             // so 600 means ten minutes.
             timer = new System.Threading.Timer(_ =>
@@ -104,6 +106,9 @@ namespace LormeNix.Pages.Users
                 }
             }, null, 1000, 1000);
         }
+
+        /// <summary>Leaving the page, or confirming, stops the countdown.</summary>
+        public void Dispose() => timer?.Dispose();
 
         protected override async Task OnInitializedAsync()
         {

@@ -75,8 +75,8 @@ namespace LormeNix.Pages.Users
                 // Closing, whether by button, overlay or VisibleChanged, ends in Tutup so the
                 // parent's bound value follows.
                 dialog.AddAttribute(25, "Closed", EventCallback.Factory.Create<CloseEventArgs>(this, Tutup));
-                // Clicking outside the modal closes it like the button.
-                dialog.AddAttribute(26, "OnOverlayModalClick", EventCallback.Factory.Create<OverlayModalClickEventArgs>(this, Tutup));
+                // Clicking outside the modal closes it like the button, so Tutup runs once, from Closed.
+                dialog.AddAttribute(26, "OnOverlayModalClick", EventCallback.Factory.Create<OverlayModalClickEventArgs>(this, () => IsBuka = false));
                 // Filters close requests so that Escape cannot dismiss the dialog.
                 dialog.AddAttribute(27, "OnClose", EventCallback.Factory.Create<BeforeCloseEventArgs>(this, WaktuMauTutup));
                 // Opening the dialog is what writes its entry into the popup list that the
@@ -148,10 +148,15 @@ namespace LormeNix.Pages.Users
             }
         }
 
+        /// <summary>
+        /// Every way of closing ends here, so the dialog's entry leaves the popup list however it
+        /// was closed.
+        /// </summary>
         private async Task Tutup()
         {
             IsBuka = false;
-            IsBukaChanged.InvokeAsync(IsBuka);
+            await _listPopup.HapusDataLokalWithClassList("PopupVerifikasiKTP", Static.EndPoint.listPopUpStorage);
+            await IsBukaChanged.InvokeAsync(IsBuka);
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ using SharedComponent.Static;
 
 namespace LormeNix.Pages.Users;
 [Route("/login/")]
-public class Login : ComponentBase
+public class Login : ComponentBase, IDisposable
 {
     [Inject]
     NavigationManager _navMan { get; set; }
@@ -151,6 +151,8 @@ public class Login : ComponentBase
         __builder.CloseElement();
     }
 
+    System.Threading.Timer? timer;
+
     /// <summary>
     /// The timer is created only on the first render so the page schedules a single reload.
     /// </summary>
@@ -159,8 +161,8 @@ public class Login : ComponentBase
         if (firstRender)
         {
             // The first tick comes after 3600000 ms (one hour). After that it repeats every 2000
-            // ms until the reload replaces the page.
-            System.Threading.Timer timer = new System.Threading.Timer(_ =>
+            // ms until the reload replaces the page or the page is left.
+            timer = new System.Threading.Timer(_ =>
             {
                 // forceLoad true fetches the page again from the server and restarts the app,
                 // which resets all in-memory state.
@@ -211,4 +213,7 @@ public class Login : ComponentBase
     {
         _navMan.NavigateTo("/registrasi", false, false);
     }
+
+    /// <summary>Leaving the page, signed in or not, stops the reload.</summary>
+    public void Dispose() => timer?.Dispose();
 }

@@ -80,10 +80,15 @@ namespace LormeNix.Pages.Users
             }
         }
 
+        /// <summary>
+        /// Every way of closing ends here, so the dialog's entry leaves the popup list however it
+        /// was closed.
+        /// </summary>
         private async Task Tutup()
         {
             IsBuka = false;
-            IsBukaChanged.InvokeAsync(IsBuka);
+            await _listPopup.HapusDataLokalWithClassList("SyaratKetentuan2", SharedComponent.Static.EndPoint.listPopUpStorage);
+            await IsBukaChanged.InvokeAsync(IsBuka);
         }
 
         private void WaktuMauTutup(BeforeCloseEventArgs args)

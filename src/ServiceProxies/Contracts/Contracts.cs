@@ -69,6 +69,7 @@ namespace ServiceProxies.Contracts
     {
         Task<List<ListPopUp>?> AmbilDataLocalWithClassList(string key);
         Task UbahDataLokalWithClassList(List<ListPopUp> list, string key);
+        Task HapusDataLokalWithClassList(string namaPopup, string key);
     }
 }
 
