@@ -29,126 +29,126 @@ public class Login : ComponentBase, IDisposable
     /// Sequence numbers must stay fixed literals that are unique within this method so the renderer
     /// can diff frames between renders. Renumbering or reusing one changes how updates are matched.
     /// </summary>
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "div");
-        __builder.AddAttribute(1, "class", "wrapperLogin");
+        builder.OpenElement(0, "div");
+        builder.AddAttribute(1, "class", "wrapperLogin");
         // This is the CSS isolation scope attribute. Every element styled by the page's scoped
         // stylesheet must carry this exact value.
-        __builder.AddAttribute(2, "b-vqg0smcnq6");
-        __builder.AddMarkupContent(3, "<div class=\"bunder\" b-vqg0smcnq6><div b-vqg0smcnq6></div><div b-vqg0smcnq6></div><div b-vqg0smcnq6></div><div b-vqg0smcnq6></div></div>\r\n    ");
-        __builder.OpenElement(4, "div");
-        __builder.AddAttribute(5, "class", "kontenLogin");
-        __builder.AddAttribute(6, "b-vqg0smcnq6");
-        __builder.AddMarkupContent(7, "<div class=\"atas\" b-vqg0smcnq6><img src=\"https://storage.example/aset/Logo/logoNoText.png\" b-vqg0smcnq6>\r\n            <p b-vqg0smcnq6>Drarotra.ID</p></div>\r\n        ");
-        __builder.OpenElement(8, "div");
-        __builder.AddAttribute(9, "class", "tengah");
-        __builder.AddAttribute(10, "b-vqg0smcnq6");
+        builder.AddAttribute(2, "b-vqg0smcnq6");
+        builder.AddMarkupContent(3, "<div class=\"bunder\" b-vqg0smcnq6><div b-vqg0smcnq6></div><div b-vqg0smcnq6></div><div b-vqg0smcnq6></div><div b-vqg0smcnq6></div></div>\r\n    ");
+        builder.OpenElement(4, "div");
+        builder.AddAttribute(5, "class", "kontenLogin");
+        builder.AddAttribute(6, "b-vqg0smcnq6");
+        builder.AddMarkupContent(7, "<div class=\"atas\" b-vqg0smcnq6><img src=\"https://storage.example/aset/Logo/logoNoText.png\" b-vqg0smcnq6>\r\n            <p b-vqg0smcnq6>Drarotra.ID</p></div>\r\n        ");
+        builder.OpenElement(8, "div");
+        builder.AddAttribute(9, "class", "tengah");
+        builder.AddAttribute(10, "b-vqg0smcnq6");
         if (!response)
         {
-            __builder.AddMarkupContent(11, "<div class=\"alert alert-danger\" b-vqg0smcnq6><p b-vqg0smcnq6>Email atau password yang anda masukkan salah</p></div>");
+            builder.AddMarkupContent(11, "<div class=\"alert alert-danger\" b-vqg0smcnq6><p b-vqg0smcnq6>Email atau password yang anda masukkan salah</p></div>");
         }
-        __builder.OpenComponent<EditForm>(12);
-        __builder.AddAttribute(13, "Model", (object)Model);
-        __builder.AddAttribute(14, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, HandleLogin));
+        builder.OpenComponent<EditForm>(12);
+        builder.AddAttribute(13, "Model", Model);
+        builder.AddAttribute(14, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, HandleLogin));
         // DataAnnotationsValidator makes OnValidSubmit fire only when LoginModel's annotations
         // pass, so HandleLogin never sees input that fails them.
-        __builder.AddAttribute(15, "ChildContent", (RenderFragment<EditContext>)(context => __builder2 =>
+        builder.AddAttribute(15, "ChildContent", (RenderFragment<EditContext>)(context => form =>
         {
-            __builder2.OpenComponent<DataAnnotationsValidator>(16);
-            __builder2.CloseComponent();
-            __builder2.AddMarkupContent(17, "\r\n                ");
-            __builder2.OpenElement(18, "div");
-            __builder2.AddAttribute(19, "class", "form-group");
-            __builder2.AddAttribute(20, "b-vqg0smcnq6");
-            __builder2.OpenElement(21, "input");
-            __builder2.AddAttribute(22, "type", "email");
-            __builder2.AddAttribute(23, "class", "form-control");
-            __builder2.AddAttribute(24, "placeholder", "Alamat email...");
-            __builder2.AddAttribute(25, "value", BindConverter.FormatValue(Model.EmailAddress));
-            __builder2.AddAttribute(26, "oninput", EventCallback.Factory.CreateBinder(this, __value => Model.EmailAddress = __value, Model.EmailAddress));
+            form.OpenComponent<DataAnnotationsValidator>(16);
+            form.CloseComponent();
+            form.AddMarkupContent(17, "\r\n                ");
+            form.OpenElement(18, "div");
+            form.AddAttribute(19, "class", "form-group");
+            form.AddAttribute(20, "b-vqg0smcnq6");
+            form.OpenElement(21, "input");
+            form.AddAttribute(22, "type", "email");
+            form.AddAttribute(23, "class", "form-control");
+            form.AddAttribute(24, "placeholder", "Alamat email...");
+            form.AddAttribute(25, "value", BindConverter.FormatValue(Model.EmailAddress));
+            form.AddAttribute(26, "oninput", EventCallback.Factory.CreateBinder(this, value => Model.EmailAddress = value, Model.EmailAddress));
             // This tells the renderer that the oninput binder updates "value", so the field keeps
             // what the user typed between renders.
-            __builder2.SetUpdatesAttributeName("value");
-            __builder2.AddAttribute(27, "b-vqg0smcnq6");
-            __builder2.CloseElement();
-            __builder2.AddMarkupContent(28, "\r\n                    ");
-            __builder2.OpenComponent<ValidationMessage<string>>(29);
-            __builder2.AddAttribute(30, "For", (Expression<Func<string>>)(() => Model.EmailAddress));
-            __builder2.CloseComponent();
-            __builder2.CloseElement();
-            __builder2.AddMarkupContent(31, "\r\n                ");
-            __builder2.OpenElement(32, "div");
-            __builder2.AddAttribute(33, "class", "form-group");
-            __builder2.AddAttribute(34, "b-vqg0smcnq6");
-            __builder2.OpenElement(35, "div");
-            __builder2.AddAttribute(36, "class", "wrapPass");
-            __builder2.AddAttribute(37, "b-vqg0smcnq6");
-            __builder2.OpenElement(38, "input");
-            __builder2.AddAttribute(39, "type", "password");
-            __builder2.AddAttribute(40, "class", "form-control");
-            __builder2.AddAttribute(41, "placeholder", "Password...");
-            __builder2.AddAttribute(42, "id", "passwordView");
-            __builder2.AddAttribute(43, "value", BindConverter.FormatValue(Model.Password));
-            __builder2.AddAttribute(44, "oninput", EventCallback.Factory.CreateBinder(this, __value => Model.Password = __value, Model.Password));
-            __builder2.SetUpdatesAttributeName("value");
-            __builder2.AddAttribute(45, "b-vqg0smcnq6");
-            __builder2.CloseElement();
-            __builder2.AddMarkupContent(46, "\r\n                        ");
+            form.SetUpdatesAttributeName("value");
+            form.AddAttribute(27, "b-vqg0smcnq6");
+            form.CloseElement();
+            form.AddMarkupContent(28, "\r\n                    ");
+            form.OpenComponent<ValidationMessage<string>>(29);
+            form.AddAttribute(30, "For", (Expression<Func<string>>)(() => Model.EmailAddress));
+            form.CloseComponent();
+            form.CloseElement();
+            form.AddMarkupContent(31, "\r\n                ");
+            form.OpenElement(32, "div");
+            form.AddAttribute(33, "class", "form-group");
+            form.AddAttribute(34, "b-vqg0smcnq6");
+            form.OpenElement(35, "div");
+            form.AddAttribute(36, "class", "wrapPass");
+            form.AddAttribute(37, "b-vqg0smcnq6");
+            form.OpenElement(38, "input");
+            form.AddAttribute(39, "type", "password");
+            form.AddAttribute(40, "class", "form-control");
+            form.AddAttribute(41, "placeholder", "Password...");
+            form.AddAttribute(42, "id", "passwordView");
+            form.AddAttribute(43, "value", BindConverter.FormatValue(Model.Password));
+            form.AddAttribute(44, "oninput", EventCallback.Factory.CreateBinder(this, value => Model.Password = value, Model.Password));
+            form.SetUpdatesAttributeName("value");
+            form.AddAttribute(45, "b-vqg0smcnq6");
+            form.CloseElement();
+            form.AddMarkupContent(46, "\r\n                        ");
             // lihatPass is a page script function called straight from the markup, outside
             // Blazor's event handling.
-            __builder2.AddMarkupContent(47, "<div class=\"showPass\" onclick=\"lihatPass()\" b-vqg0smcnq6><i class=\"far fa-eye\" b-vqg0smcnq6></i>\r\n                            <i class=\"far fa-eye-slash\" b-vqg0smcnq6></i></div>");
-            __builder2.CloseElement();
-            __builder2.AddMarkupContent(48, "\r\n                    ");
-            __builder2.OpenComponent<ValidationMessage<string>>(49);
-            __builder2.AddAttribute(50, "For", (Expression<Func<string>>)(() => Model.Password));
-            __builder2.CloseComponent();
-            __builder2.CloseElement();
-            __builder2.AddMarkupContent(51, "\r\n                ");
-            __builder2.OpenElement(52, "p");
-            __builder2.AddAttribute(53, "class", "reset");
-            __builder2.AddAttribute(54, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => _navMan.NavigateTo("/ResetPassword", false, false)));
-            __builder2.AddAttribute(55, "b-vqg0smcnq6");
-            __builder2.AddContent(56, "lupa password?");
-            __builder2.CloseElement();
+            form.AddMarkupContent(47, "<div class=\"showPass\" onclick=\"lihatPass()\" b-vqg0smcnq6><i class=\"far fa-eye\" b-vqg0smcnq6></i>\r\n                            <i class=\"far fa-eye-slash\" b-vqg0smcnq6></i></div>");
+            form.CloseElement();
+            form.AddMarkupContent(48, "\r\n                    ");
+            form.OpenComponent<ValidationMessage<string>>(49);
+            form.AddAttribute(50, "For", (Expression<Func<string>>)(() => Model.Password));
+            form.CloseComponent();
+            form.CloseElement();
+            form.AddMarkupContent(51, "\r\n                ");
+            form.OpenElement(52, "p");
+            form.AddAttribute(53, "class", "reset");
+            form.AddAttribute(54, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => _navMan.NavigateTo("/ResetPassword", false, false)));
+            form.AddAttribute(55, "b-vqg0smcnq6");
+            form.AddContent(56, "lupa password?");
+            form.CloseElement();
             // While start is true the submit button is disabled, which blocks a second login
             // request while one is pending.
             if (start)
             {
-                __builder2.OpenElement(57, "button");
-                __builder2.AddAttribute(58, "type", "submit");
-                __builder2.AddAttribute(59, "class", "plainBtn btnDefault btnFlex full phill");
-                __builder2.AddAttribute(60, "disabled");
-                __builder2.AddAttribute(61, "b-vqg0smcnq6");
-                __builder2.AddContent(62, "Harap Tunggu");
-                __builder2.OpenComponent<LoadingSpinner>(63);
-                __builder2.CloseComponent();
-                __builder2.CloseElement();
+                form.OpenElement(57, "button");
+                form.AddAttribute(58, "type", "submit");
+                form.AddAttribute(59, "class", "plainBtn btnDefault btnFlex full phill");
+                form.AddAttribute(60, "disabled");
+                form.AddAttribute(61, "b-vqg0smcnq6");
+                form.AddContent(62, "Harap Tunggu");
+                form.OpenComponent<LoadingSpinner>(63);
+                form.CloseComponent();
+                form.CloseElement();
             }
             else
             {
-                __builder2.AddMarkupContent(64, "<button type=\"submit\" class=\"plainBtn btnDefault full phill\" b-vqg0smcnq6>login</button>");
+                form.AddMarkupContent(64, "<button type=\"submit\" class=\"plainBtn btnDefault full phill\" b-vqg0smcnq6>login</button>");
             }
         }));
-        __builder.CloseComponent();
-        __builder.CloseElement();
-        __builder.CloseElement();
-        __builder.AddMarkupContent(65, "\r\n    ");
-        __builder.OpenElement(66, "div");
-        __builder.AddAttribute(67, "class", "bawah");
-        __builder.AddAttribute(68, "b-vqg0smcnq6");
-        __builder.OpenElement(69, "p");
-        __builder.AddAttribute(70, "b-vqg0smcnq6");
-        __builder.AddContent(71, "Belum punya akun? ");
-        __builder.OpenElement(72, "span");
-        __builder.AddAttribute(73, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, BukaRegister));
-        __builder.AddAttribute(74, "b-vqg0smcnq6");
-        __builder.AddContent(75, "Daftar Sekarang");
-        __builder.CloseElement();
-        __builder.CloseElement();
-        __builder.AddMarkupContent(76, "\r\n        <span id=\"ClickOtomatis\" b-vqg0smcnq6></span>");
-        __builder.CloseElement();
-        __builder.CloseElement();
+        builder.CloseComponent();
+        builder.CloseElement();
+        builder.CloseElement();
+        builder.AddMarkupContent(65, "\r\n    ");
+        builder.OpenElement(66, "div");
+        builder.AddAttribute(67, "class", "bawah");
+        builder.AddAttribute(68, "b-vqg0smcnq6");
+        builder.OpenElement(69, "p");
+        builder.AddAttribute(70, "b-vqg0smcnq6");
+        builder.AddContent(71, "Belum punya akun? ");
+        builder.OpenElement(72, "span");
+        builder.AddAttribute(73, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, BukaRegister));
+        builder.AddAttribute(74, "b-vqg0smcnq6");
+        builder.AddContent(75, "Daftar Sekarang");
+        builder.CloseElement();
+        builder.CloseElement();
+        builder.AddMarkupContent(76, "\r\n        <span id=\"ClickOtomatis\" b-vqg0smcnq6></span>");
+        builder.CloseElement();
+        builder.CloseElement();
     }
 
     System.Threading.Timer? timer;
@@ -190,13 +190,13 @@ public class Login : ComponentBase, IDisposable
             if (cek.Isi.Contains(EndPoint.LoginTapiBelumConfirmEmailContent))
             {
                 // The message is the part before the first "|||" and the code is the part after
-                // the last. For example, "msg|||123" gives m "msg" and otp "123".
+                // the last. For example, "msg|||123" gives pesan "msg" and otp "123".
                 var data = cek.Isi.Split("|||");
 
                 var otp = data.Last();
-                var m = data.First();
+                var pesan = data.First();
 
-                _toastService.ShowError(m, "Gagal Login");
+                _toastService.ShowError(pesan, "Gagal Login");
                 // The code and the email go into the route as path segments, so
                 // /inputOtp/{otp}/{email} has to match this order.
                 _navMan.NavigateTo("/inputOtp/" + otp + "/" + Model.EmailAddress, false, false);
