@@ -141,7 +141,7 @@ namespace LormeNix.Pages
                     builder.AddAttribute(44, CssScope);
                     builder.OpenElement(45, "span");
                     builder.AddAttribute(46, CssScope);
-                    builder.AddContent(47, (object)item.total_Skor);
+                    builder.AddContent(47, item.total_Skor);
                     builder.AddContent(48, " Poin");
                     builder.CloseElement();
                     builder.AddMarkupContent(49, "\r\n                                    ");
@@ -149,7 +149,7 @@ namespace LormeNix.Pages
                     builder.OpenElement(51, "span");
                     builder.AddAttribute(52, CssScope);
                     builder.AddContent(53, "Trimester ");
-                    builder.AddContent(54, (object)item.trimester);
+                    builder.AddContent(54, item.trimester);
                     builder.CloseElement();
                     builder.CloseElement();
 

@@ -18,7 +18,7 @@ using static SharedComponent.Static.EndPoint;
 
 namespace LormeNix.Pages;
 
-[Authorize, Route($"/IndexProfil/")]
+[Authorize, Route("/IndexProfil/")]
 public class IndexProfil : ComponentBase
 {
     [Inject] IUploadRepository _uploadRepo { get; set; } = default!;
@@ -166,7 +166,7 @@ public class IndexProfil : ComponentBase
         builder.AddAttribute(82, "NamaChanged", EventCallback.Factory.Create<string>(this, nilai => Nama = nilai));
         builder.AddAttribute(83, "Alamat", Alamat);
         builder.AddAttribute(84, "AlamatChanged", EventCallback.Factory.Create<string>(this, nilai => Alamat = nilai));
-        builder.AddAttribute(85, "Usia", (object)Usia);
+        builder.AddAttribute(85, "Usia", Usia);
         builder.AddAttribute(86, "UsiaChanged", EventCallback.Factory.Create<int>(this, nilai => Usia = nilai));
         builder.AddAttribute(87, "Id", Id);
         builder.AddAttribute(88, "IdChanged", EventCallback.Factory.Create<string>(this, nilai => Id = nilai));
@@ -278,7 +278,7 @@ public class IndexProfil : ComponentBase
 
         if (p.isSukses)
         {
-            _toast.ShowSuccess($"Berhasil Upload pp.");
+            _toast.ShowSuccess("Berhasil Upload pp.");
 
             PP = p.namaFileBaru;
 

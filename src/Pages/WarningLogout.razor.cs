@@ -171,7 +171,6 @@ namespace LormeNix.Pages
 
         private async Task TutupModalDariNavigation(LocationChangingContext context)
         {
-            context.ToString();
             // TargetLocation is the absolute URI, so the logout page is matched by its path. Any
             // other target, such as a browser back, is blocked while the dialog is open, so that
             // first attempt only closes it and the user must navigate again.

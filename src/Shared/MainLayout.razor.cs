@@ -20,7 +20,7 @@ namespace LormeNix.Shared
             builder.OpenComponent<BlazoredToasts>(3);
             builder.AddAttribute(4, "ShowProgressBar", true);
             builder.AddAttribute(5, "ShowCloseButton", false);
-            builder.AddAttribute(6, "IconType", (IconType?)IconType.FontAwesome);
+            builder.AddAttribute(6, "IconType", IconType.FontAwesome);
             builder.AddAttribute(7, "ErrorIcon", "fas fa-ban");
             builder.AddAttribute(8, "SuccessIcon", "far fa-check-circle");
             builder.AddAttribute(9, "WarningIcon", "fas fa-exclamation");

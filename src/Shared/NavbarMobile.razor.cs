@@ -70,7 +70,7 @@ namespace LormeNix.Shared
 
         protected override void OnInitialized()
         {
-            url = _nav.Uri.ToString();
+            url = _nav.Uri;
             Lakukan();
 
             _nav.LocationChanged += LocationChanged;
@@ -79,9 +79,9 @@ namespace LormeNix.Shared
 
         public void Dispose() => _nav.LocationChanged -= LocationChanged;
 
-        private void LocationChanged(object sender, Microsoft.AspNetCore.Components.Routing.LocationChangedEventArgs e)
+        private void LocationChanged(object sender, LocationChangedEventArgs e)
         {
-            url = e.Location.ToString();
+            url = e.Location;
             Lakukan();
         }
 

@@ -253,7 +253,7 @@ namespace LormeNix.Shared
         [JSInvokable("OnPopupNotif")]
         public Task OnPopupNotif()
         {
-            this.IsBuka = true;
+            IsBuka = true;
             StateHasChanged();
             return Task.CompletedTask;
         }

@@ -21,7 +21,7 @@ namespace LormeNix.Pages.Users
         [Inject] private IToastService _toast { get; set; }
         [Inject] private NavigationManager _navMan { get; set; }
 
-        private Microsoft.AspNetCore.Components.Forms.EditForm ResetPassword;
+        private EditForm ResetPassword;
         [Parameter] public string? Id { get; set; }
         [Parameter] public string? EmailAddress { get; set; }
         public ResetPassUserModel Model { get; set; } = new ResetPassUserModel();
@@ -41,9 +41,9 @@ namespace LormeNix.Pages.Users
             // Sequence numbers are fixed literals that the renderer diffs by, so keep them unique
             // and unchanged when editing.
             builder.OpenComponent<EditForm>(10);
-            builder.AddAttribute(11, "Model", (object)Model);
+            builder.AddAttribute(11, "Model", Model);
             // Submit runs only when the DataAnnotationsValidator finds no errors on Model.
-            builder.AddAttribute(12, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Func<Task>(Submit)));
+            builder.AddAttribute(12, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, Submit));
             builder.AddAttribute(13, "ChildContent", (RenderFragment<EditContext>)(context => form =>
             {
                 form.OpenComponent<DataAnnotationsValidator>(14);
@@ -59,7 +59,7 @@ namespace LormeNix.Pages.Users
                 form.AddAttribute(22, "type", "password");
                 form.AddAttribute(23, "class", "form-control");
                 form.AddAttribute(24, "placeholder", "Tulis password baru...");
-                form.AddAttribute(25, "onkeyup", EventCallback.Factory.Create<KeyboardEventArgs>(this, new Action(Validate)));
+                form.AddAttribute(25, "onkeyup", EventCallback.Factory.Create<KeyboardEventArgs>(this, Validate));
                 form.AddAttribute(26, "value", BindConverter.FormatValue(Model.Password));
                 // Binding on oninput rather than onchange keeps Model current on every keystroke,
                 // which the keyup validation depends on.
@@ -84,7 +84,7 @@ namespace LormeNix.Pages.Users
                 form.AddAttribute(39, "type", "password");
                 form.AddAttribute(40, "class", "form-control");
                 form.AddAttribute(41, "placeholder", "Tulis ulang password baru...");
-                form.AddAttribute(42, "onkeyup", EventCallback.Factory.Create<KeyboardEventArgs>(this, new Action(Validate)));
+                form.AddAttribute(42, "onkeyup", EventCallback.Factory.Create<KeyboardEventArgs>(this, Validate));
                 form.AddAttribute(43, "value", BindConverter.FormatValue(Model.Password2));
                 form.AddAttribute(44, "oninput", EventCallback.Factory.CreateBinder(this, (string value) => Model.Password2 = value, Model.Password2));
                 form.SetUpdatesAttributeName("value");
