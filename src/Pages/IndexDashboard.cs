@@ -313,13 +313,13 @@ namespace LormeNix.Pages
             // For example, "Tips Sehat: Trimester 1, Bagian 2" becomes
             // "Tips-Sehat-Trimester-1-Bagian-2". Removing "/" keeps the slug to one route segment.
             // A null Judul throws here.
-            string judit = item.Judul.Replace(" ", "-");
-            judit = judit.Replace(",", "");
-            judit = judit.Replace(".", "");
-            judit = judit.Replace("/", "");
-            judit = judit.Replace(":", "");
-            judit = judit.Replace("@", "");
-            _navMan.NavigateTo("/Artikel/" + item.Id + "/" + judit);
+            string slugJudul = item.Judul.Replace(" ", "-");
+            slugJudul = slugJudul.Replace(",", "");
+            slugJudul = slugJudul.Replace(".", "");
+            slugJudul = slugJudul.Replace("/", "");
+            slugJudul = slugJudul.Replace(":", "");
+            slugJudul = slugJudul.Replace("@", "");
+            _navMan.NavigateTo("/Artikel/" + item.Id + "/" + slugJudul);
         }
         private void BukaIndexKelasBumil()
         {

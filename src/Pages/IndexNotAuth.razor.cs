@@ -51,7 +51,7 @@ public class HalamanIndexNotAuth : ComponentBase
     /// example, "eng" gives true, and so does null or an empty string, because neither equals
     /// "idn".
     /// </summary>
-    private bool test = false;
+    private bool switchBahasa = false;
 
     private string AlamatTiktok = "https://www.tiktok.com/@drarotra.example";
 
@@ -78,9 +78,9 @@ public class HalamanIndexNotAuth : ComponentBase
     protected override async Task OnInitializedAsync()
     {
         // This is the only place the stored language is read. After this, the checkbox writes to
-        // test alone, so toggling it never changes pilihanBahasa.
+        // switchBahasa alone, so toggling it never changes pilihanBahasa.
         pilihanBahasa = await _repo.TarikValue();
-        test = pilihanBahasa == "idn" ? false : true;
+        switchBahasa = pilihanBahasa == "idn" ? false : true;
         StateHasChanged();
     }
 
@@ -147,11 +147,11 @@ public class HalamanIndexNotAuth : ComponentBase
         builder.AddAttribute(15, "id", "switchBahasa");
         builder.AddAttribute(16, "class", "toggleBahasa");
         // For a bool, FormatValue yields the bool itself. The renderer then adds the checked
-        // attribute when test is true and omits it when test is false.
-        builder.AddAttribute(17, "checked", BindConverter.FormatValue(test));
+        // attribute when switchBahasa is true and omits it when switchBahasa is false.
+        builder.AddAttribute(17, "checked", BindConverter.FormatValue(switchBahasa));
         // This line, together with the next, is the expansion of a two-way bind on checked. The
-        // binder writes the new value into test, and the receiver re-renders the page.
-        builder.AddAttribute(18, "onchange", EventCallback.Factory.CreateBinder(this, (bool value) => test = value, test));
+        // binder writes the new value into switchBahasa, and the receiver re-renders the page.
+        builder.AddAttribute(18, "onchange", EventCallback.Factory.CreateBinder(this, (bool value) => switchBahasa = value, switchBahasa));
         // Tells the renderer that onchange already updated checked in the browser. Without it, the
         // next diff could push a stale value back onto the checkbox.
         builder.SetUpdatesAttributeName("checked");

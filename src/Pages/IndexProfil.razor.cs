@@ -274,13 +274,13 @@ public class IndexProfil : ComponentBase
     /// </summary>
     private async Task OpenFile(InputFileChangeEventArgs e)
     {
-        var p = await _uploadRepo.AmbilFileLangsungUpload(e.File, "pp",PPUploadEndPoint);
+        var hasilUpload = await _uploadRepo.AmbilFileLangsungUpload(e.File, "pp",PPUploadEndPoint);
 
-        if (p.isSukses)
+        if (hasilUpload.isSukses)
         {
             _toast.ShowSuccess("Berhasil Upload pp.");
 
-            PP = p.namaFileBaru;
+            PP = hasilUpload.namaFileBaru;
 
             // The new file name is also written to local storage so later loads use it without a
             // new upload.

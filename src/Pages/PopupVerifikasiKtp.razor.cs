@@ -65,15 +65,15 @@ public partial class PopupVerifikasiKtp
             var data = await _listPopup.AmbilDataLocalWithClassList(Static.EndPoint.listPopUpStorage);
             if (data != null)
             {
-                var popupP = data.LastOrDefault(x => x.namaPopup == "PopupVerifikasiKTP");
-                if (popupP != null)
+                var popupIni = data.LastOrDefault(x => x.namaPopup == "PopupVerifikasiKTP");
+                if (popupIni != null)
                 {
                     // Only the topmost popup handles the navigation: if another popup was
                     // registered after this one, it has the highest urutan and closes first, so
                     // one back press closes one popup.
-                    if (popupP.urutan == data.Max(x => x.urutan))
+                    if (popupIni.urutan == data.Max(x => x.urutan))
                     {
-                        data.Remove(popupP);
+                        data.Remove(popupIni);
                         await _listPopup.UbahDataLokalWithClassList(data, Static.EndPoint.listPopUpStorage);
                         await Tutup();
                         // Cancelling the navigation makes the back press close this dialog instead
@@ -94,9 +94,9 @@ public partial class PopupVerifikasiKtp
     private ElementReference InputReferenceSIP;
     private async Task OpenFile(InputFileChangeEventArgs e)
     {
-        var tesUpload = await _uploadRepo.AmbilFileLangsungUpload(e.File, "pp", Static.EndPoint.KTPUploadEndPoint);
+        var hasilUpload = await _uploadRepo.AmbilFileLangsungUpload(e.File, "pp", Static.EndPoint.KTPUploadEndPoint);
         // On failure the dialog stays open and the status is unchanged.
-        if (tesUpload.isSukses)
+        if (hasilUpload.isSukses)
         {
             _toast.ShowSuccess("Berhasil Upload data. Harap tunggu hasil verifikasi");
             // Status 3 makes the markup show the pending view once the parent receives it.

@@ -8,7 +8,7 @@ namespace LormeNix.Shared
 {
     /// <summary>
     /// Bottom navigation bar, shown only to authorized users and hidden on pages whose URL contains
-    /// one of the fragments listed in Lakukan.
+    /// one of the fragments listed in AturVisibilitas.
     /// </summary>
     public class NavbarMobile : ComponentBase, IDisposable
     {
@@ -71,7 +71,7 @@ namespace LormeNix.Shared
         protected override void OnInitialized()
         {
             url = _nav.Uri;
-            Lakukan();
+            AturVisibilitas();
 
             _nav.LocationChanged += LocationChanged;
             base.OnInitialized();
@@ -82,16 +82,16 @@ namespace LormeNix.Shared
         private void LocationChanged(object sender, LocationChangedEventArgs e)
         {
             url = e.Location;
-            Lakukan();
+            AturVisibilitas();
         }
 
         private void Cek(string konten)
         {
             url = konten;
-            Lakukan();
+            AturVisibilitas();
         }
 
-        private void Lakukan()
+        private void AturVisibilitas()
         {
             // Case-insensitive substring test on the whole URL, query included. "carilayanan"
             // alone already covers "carilayanantatapmuka". For example, ".../IndexChat?id=5" hides

@@ -43,7 +43,7 @@ namespace LormeNix.Pages.Users
                 return true;
             }
         }
-        private bool Bottom
+        private bool Lower
         {
             get
             {
@@ -94,7 +94,7 @@ namespace LormeNix.Pages.Users
         /// <summary>
         /// Runs only after data-annotation validation passes.
         /// </summary>
-        private async Task HandleLogin()
+        private async Task HandleRegister()
         {
             // Swaps the submit button for a disabled one, blocking a second submit during the
             // await.
